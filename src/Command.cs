@@ -6,8 +6,7 @@ using System.Text;
 
 namespace G80Utility
 {
-   // The parameter numbers of the printer's settings, counters and tests that ESC/POS has no command for;
-   // IP to Sound in the order of the setting rows.
+   // Parameter numbers of what ESC/POS has no command for; IP to Sound in the order of the setting rows.
    internal enum Param : byte
    {
       IP = 1, Subnet, Gateway, MAC, AutoDisconnect, ConnectClient, EthernetSpeed, DHCPMode, USBMode, USBFixed,
@@ -61,8 +60,8 @@ namespace G80Utility
             (byte)(data.Length >> 8), (byte)data.Length }.Concat(data).Concat(new[] { (byte)data.Sum(b => b) }).ToArray());
       }
 
-      // A setting's text as its value: IP, subnet and gateway as 4 decimal parts, MAC as 6 hex parts,
-      // other text as it is. A malformed address is refused.
+      // A setting's text as its value: IP, subnet, gateway in 4 decimal parts, MAC in 6 hex parts, other
+      // text as it is.
       internal static byte[] Value(Param p, string text)
       {
          if (p > Param.MAC)
@@ -77,12 +76,8 @@ namespace G80Utility
          : string.Join(p == Param.MAC ? ":" : ".", value.Select(b => b.ToString(p == Param.MAC ? "X2" : "D")));
 
       // The DIP value: the six switches as bits 0..5, then the baud rate's index.
-      internal static byte[] Dip(bool[] switches, int baud)
-      {
-         if (baud < 0)
-            throw new ArgumentException("No baud rate chosen");
-         return new[] { (byte)switches.Select((on, i) => on ? 1 << i : 0).Sum(), (byte)baud };
-      }
+      internal static byte[] Dip(bool[] switches, int baud) => baud >= 0
+         ? new[] { (byte)switches.Select((on, i) => on ? 1 << i : 0).Sum(), (byte)baud } : throw new ArgumentException("No baud rate chosen");
 
       internal static string ToHex(byte[] data) => BitConverter.ToString(data).Replace('-', ' ');
 
@@ -118,7 +113,6 @@ namespace G80Utility
          return Encoding.ASCII.GetString(answer, 1, answer.Length - 2);
       }
 
-      // Pads a typed serial number with zeros on the left to its fixed length.
       internal static string PadSerial(string text) => text.Length == 0 ? text : text.PadLeft(SerialLength, '0');
 
       internal static byte[] Serial(string text)
@@ -129,12 +123,8 @@ namespace G80Utility
       }
 
       // A counter's value: four bytes, high first.
-      internal static uint Counter(byte[] value)
-      {
-         if (value.Length != 4)
-            throw new FormatException("Malformed counter value");
-         return (uint)(value[0] << 24 | value[1] << 16 | value[2] << 8 | value[3]);
-      }
+      internal static uint Counter(byte[] value) => value.Length == 4
+         ? (uint)(value[0] << 24 | value[1] << 16 | value[2] << 8 | value[3]) : throw new FormatException("Malformed counter value");
 
       internal static byte[] Cut(int times) => Enumerable.Repeat(CutPaper, times).SelectMany(c => c).ToArray();
 
@@ -158,8 +148,8 @@ namespace G80Utility
          return data.Concat(CutPaper).ToArray();
       }
 
-      // Gray pixels (a byte each) as an FS q image: xL xH yL yH in units of 8 dots, then the dots column
-      // by column, 8 rows a byte, the top one in bit 7. Pixels darker than 128 print.
+      // Gray pixels as an FS q image: xL xH yL yH in units of 8 dots, then the dots column by column, 8
+      // rows a byte, the top one in bit 7. Pixels darker than 128 print.
       internal static byte[] LogoBits(byte[] gray, int width, int height)
       {
          int columns = (width + 7) / 8 * 8, bands = (height + 7) / 8;
@@ -172,23 +162,15 @@ namespace G80Utility
       }
 
       // FS q n: the images as NV logos 1..n.
-      internal static byte[] StoreLogos(IList<byte[]> logos)
-      {
-         if (logos.Count == 0)
-            throw new ArgumentException("The gallery is empty");
-         return new byte[] { 0x1C, 0x71, (byte)logos.Count }.Concat(logos.SelectMany(l => l)).ToArray();
-      }
+      internal static byte[] StoreLogos(IList<byte[]> logos) => logos.Count > 0
+         ? new byte[] { 0x1C, 0x71, (byte)logos.Count }.Concat(logos.SelectMany(l => l)).ToArray() : throw new ArgumentException("The gallery is empty");
 
       // FS p n m: prints stored logo n at scale m.
-      internal static byte[] PrintLogo(int n, int stored, int scale)
-      {
-         if (n < 1 || n > stored)
-            throw new ArgumentException("No stored logo " + n);
-         return new byte[] { 0x1C, 0x70, (byte)n, (byte)scale };
-      }
+      internal static byte[] PrintLogo(int n, int stored, int scale) =>
+         n >= 1 && n <= stored ? new byte[] { 0x1C, 0x70, (byte)n, (byte)scale } : throw new ArgumentException("No stored logo " + n);
 
       // Intel HEX records (00 data, 01 end, 02 and 04 segment and linear address) as one image from the
-      // lowest address, gaps filled with FF. A bad record or checksum is refused.
+      // lowest address, gaps filled with FF.
       internal static byte[] HexImage(IEnumerable<string> lines, out int start)
       {
          var chunks = new List<(int Address, byte[] Data)>();

@@ -21,17 +21,16 @@ namespace G80Utility
       internal int BaudRate = 9600;
       internal string UsbDevice;
       internal string Address;
-      // Milliseconds to wait for an answer's first bytes; after them, the answer ends when the line
-      // is quiet for Quiet milliseconds.
+      // Milliseconds to wait for an answer; it ends when the line is quiet for Quiet milliseconds.
       internal int Timeout = 2000;
       private const int Quiet = 50;
 
-      // Sends the data; with answer set, waits for the printer's answer and fails when none comes.
+      // Sends the data; with answer set, returns the printer's answer and fails when none comes.
       internal byte[] Send(byte[] data, bool answer = false)
       {
          if (Kind == Interface.USB)
          {
-            var usb = spt.UsbPort.Open(UsbDevice);
+            var usb = new spt.UsbPort(UsbDevice);
             try
             {
                usb.Write(data);

@@ -49,20 +49,6 @@ namespace G80Utility
             (PaperOutTimesTxt, PaperOutTimesCheckbox, Param.PaperOutTimes)
          };
 
-         ConnectionTab = new TabItem
-         {
-            Content = Put(new StackPanel(), Line(RS232Radio, RS232ConnectImage, DeviceSelectRS232, BaudRateCom, rs232Checkbox),
-               Line(USBRadio, USBConnectImage, DeviceSelectUSB, USBCheckbox), Line(EhernetRadio, EthernetConnectImage, EhternetIPTxt, EthernetCheckbox),
-               Line(ConnectTest, language), Line(PrinterSNTxt, PrinterModule, ReadSNBtn, SetSNBtn),
-               Line(PrintTest_S_Maintanin1, PrintTest_L_Maintanin1, Restart), Line(LoadParaSettingFIleBtn, WriteParaSettingFIleBtn, AdminLoginBtn))
-         };
-         RS232Radio.GroupName = USBRadio.GroupName = EhernetRadio.GroupName = "Interface";
-         DataSendTab.Child = Put(new StackPanel(), CmdContentTxt, Line(HexModeCheckbox, SendCmdBtn, SendEnterBtn, ClearCmdBtn, OepnFileBtn),
-            Line(BinFilePathTxt, OpenBinfileBtn, FileToPrintBtn), Line(SendCmdItervalTxt, SendCmdItervalBtn));
-         CmdContentTxt.Height = 250;
-         CmdContentTxt.AcceptsReturn = true;
-         CmdContentTxt.TextWrapping = TextWrapping.Wrap;
-
          AllSetAndRead.Orientation = Orientation.Horizontal;
          Rows(CommunicatePanel, (SetIPText, SetIPBtn, SetIPCheckbox), (SetSubnetText, SetSubnetBtn, SetSubnetCheckbox),
             (SetGatewayText, SetGatewayBtn, SetGatewayCheckbox), (SetMACText, SetMACBtn, SetMACCheckbox),
@@ -87,41 +73,37 @@ namespace G80Utility
             (PaperWidthCom, PaperWidthBtn, PaperWidthCheckbox), (YOffsetCom, YOffsetBtn, YOffsetCheckbox),
             (MACShowCom, MACShowBtn, MACShowCheckbox), (QRCodeCom, QRCodeBtn, QRCodeCheckbox),
             (LogoPrintControlCom, LogoPrintControlBtn, LogoPrintControlCheckbox), (SoundCom, SoundBtn, SoundCheckbox));
-         Put(PropertyColumn2, Line(PortCom, PortLoad_Btn, PortWirte_Btn), Line(BTName_Txt, BTName_Btn),
-            Line(WIFIName_Txt, WIFINameLoad_Btn, WIFINameWirte_Btn), Line(WIFIPwd_Txt, WIFIPwdLoad_Btn, WIFIPwdWrite_Btn));
-         ParaSetTab.Child = Put(new StackPanel(), Put(AllSetAndRead, SelectBtn, ClearAllBtn, ReadAllBtn, WriteAllBtn),
-            Line(CommunicatePanel, PropertyColumn1, PropertyColumn2));
+         Put(AllSetAndRead, SelectBtn, ClearAllBtn, ReadAllBtn, WriteAllBtn);
 
-         Put(NVlLogoTab, Line(OpenImgFileBtn, OpenImgNoTxt, CleanGalleryBtn), NVlogoImg, Line(DonwaldLogoBtn, ClearLogoBtn),
-            Line(SingleWidthandHeightRadio, DoubleWidthRadio, DoubleHeightRadio, DoubleWidthandHeightRadio), Line(NVLogoPieceTXT, PrintLogoBtn));
-         NVlogoImg.Height = 110;
-         SingleWidthandHeightRadio.IsChecked = true;
-         Put(BlineTab, Line(SetBLineBillMaxLenTxt, DetectBlineFeedPrintTestBtn), Line(SetBlineMaxWidthTxt, DetectBlineCutPrintTestBtn),
-            Line(DetectBlineFeedTxt, DetectBlineFeedAndCutTxt));
-         MaintaiTab.Child = Put(new StackPanel(), Line(FeedLinesCheckbox, FeedLinesTxt), Line(PrintedLinesCheckbox, PrintedLinesTxt),
-            Line(CutPaperTimesCheckbox, CutPaperTimesTxt), Line(HeadOpenTimesCheckbox, HeadOpenTimesTxt), Line(PaperOutTimesCheckbox, PaperOutTimesTxt),
-            Line(PrinterInfoReadBtn, SelectAllBtn, CLeanPrinterInfoBtn), Line(PrinterStatusText, voltageTxt, temperatureTxt, PrinterStatusQueryBtn),
-            Line(PrintTest_S_Maintanin, PrintTest_L_Maintanin, PrintTest_EVEN_Maintanin),
-            Line(CutTimes_Maintanin_Txt, CutTimes_Maintanin_Btn, BeepTest_Maintanin_Btn, OpenCashBox_Maintanin_Btn),
-            Line(CMDQRCode_Maintanin_Checkbox, CMDGeneral_Maintanin_Checkbox, CMDPage_Maintanin_Checkbox, CMDTest_Maintanin_Btn),
-            Line(SDRAMTestBtn, FlashTestBtn));
-         PrinterStatusText.Width = 300;
-         FactoryTab.Child = Put(new StackPanel(), Line(PrintTest_S, PrintTest_L, PrintTest_EVEN), Line(CutTimesTxt, CutTimesBtn, BeepTestBtn, OpenCashBoxBtn),
-            Line(CMDQRCodeCheckbox, CMDGeneralCheckbox, CMDPageCheckbox, CMDTestBtn),
-            Line(PrinterSNFacTxt, PrinterModuleFac, RoadPrinterSNFacBtn, SetPrinterSNFacBtn), Line(FactoryDefaultBtn));
-         FWUpgradeTab.Child = Put(new StackPanel(), Line(DeviceStatusTxt, ReconnectBtn), Line(FilePathTxt, OpenFWfileBtn), ReadFileProgress,
-            Line(StatusLabel, AddrLabel, CodeSizeLabel, ConverTimeTxt), DownloadProgress, Line(DownloadFWBtn, WriteStatusLabel, DownloadTimeTxt));
-         ReadFileProgress.Height = DownloadProgress.Height = 16;
-         StatusMonitorTab = new TabItem { Content = Put(new StackPanel(), SysStatusText, Line(StatusMonitorBtn, StatusMonitorLabel)) };
-
+         // One tab a group, in the order of the fields: a tab container, or a group's first control, starts
+         // a tab headed by the label before it, and every control not placed yet flows into that tab.
+         var starts = new FrameworkElement[] { RS232Radio, DataSendTab, ParaSetTab, NVlLogoTab, BlineTab, MaintaiTab, FactoryTab, FWUpgradeTab, SysStatusText };
          var tabs = new TabControl();
-         foreach (var page in new FrameworkElement[] { ConnectionTab, DataSendTab, ParaSetTab, NVlLogoTab, BlineTab, MaintaiTab, FactoryTab, FWUpgradeTab, StatusMonitorTab })
-            tabs.Items.Add(page as TabItem ?? new TabItem { Content = page });
-         ((TabItem)ParaSetTab.Parent).Header = ParaSettingTab;
-         ((TabItem)MaintaiTab.Parent).Header = MaintainTab;
-         ((TabItem)FWUpgradeTab.Parent).Header = FWUpdateTab;
-         ((TabItem)FactoryTab.Parent).Visibility = Visibility.Collapsed;
+         Panel flow = null;
+         Label header = null;
+         foreach (var element in GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Select(f => f.GetValue(this)).OfType<FrameworkElement>())
+         {
+            if (starts.Contains(element))
+            {
+               flow = new WrapPanel();
+               if (element is Border border)
+                  border.Child = flow;
+               (element as Panel)?.Children.Add(flow);
+               tabs.Items.Add(new TabItem { Header = header, Content = element is Control ? flow : element });
+            }
+            header = new[] { ParaSettingTab, MaintainTab, FWUpdateTab }.Contains(element) ? (Label)element : null;
+            if (element.Parent == null && header == null)
+               Put(flow, element);
+         }
          Content = tabs;
+         ConnectionTab = (TabItem)tabs.Items[0];
+         StatusMonitorTab = (TabItem)tabs.Items[8];
+         ((TabItem)FactoryTab.Parent).Visibility = Visibility.Collapsed;
+         CmdContentTxt.Width = NVlogoImg.Width = 800;
+         CmdContentTxt.Height = 250;
+         NVlogoImg.Height = 110;
+         CmdContentTxt.AcceptsReturn = true;
+         SingleWidthandHeightRadio.IsChecked = true;
 
          BaudRateCom.ItemsSource = DIPBaudRateCom.ItemsSource = new[] { 9600, 19200, 38400, 57600, 115200 };
          DeviceSelectRS232.ItemsSource = SerialPort.GetPortNames();
@@ -166,7 +148,7 @@ namespace G80Utility
          }
       }
 
-      // Runs a handler's work; a failure or a refusal becomes a message box. Tells whether it worked.
+      // Runs a handler's work; a failure or refusal becomes a message box. Tells whether it worked.
       private bool Try(Action work)
       {
          try
@@ -324,11 +306,13 @@ namespace G80Utility
 
       private void AdminLoginBtn_Click(object sender, RoutedEventArgs e) => Try(() =>
       {
-         var password = new PasswordBox();
-         var ok = new Button { Content = "OK", IsDefault = true };
-         var dialog = new Window { Title = (string)AdminLoginBtn.Content, Owner = this, SizeToContent = SizeToContent.WidthAndHeight };
-         dialog.Content = Put(new StackPanel { MinWidth = 250 }, password, ok);
-         ok.Click += (s, a) => dialog.DialogResult = true;
+         var password = new PasswordBox { MinWidth = 250 };
+         var dialog = new Window { Title = (string)AdminLoginBtn.Content, Owner = this, SizeToContent = SizeToContent.WidthAndHeight, Content = password };
+         password.KeyDown += (s, a) =>
+         {
+            if (a.Key == Key.Enter)
+               dialog.DialogResult = true;
+         };
          var wanted = ConfigurationManager.AppSettings["AdminPassword"];
          if (dialog.ShowDialog() != true)
             return;

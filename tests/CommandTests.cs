@@ -36,17 +36,12 @@ namespace G80Utility
       }
 
       [Fact]
-      public void SerialNumberIsPaddedAndChecked()
+      public void SerialNumbersCountersAndTestPrints()
       {
          Assert.Equal("000000012345", Command.PadSerial("12345"));
          foreach (var bad in new[] { "", "00000001234a", "0000000123456" })
             Assert.Throws<FormatException>(() => Command.Serial(bad));
          Assert.Equal("G80", Command.Info(new byte[] { 0x5F, 0x47, 0x38, 0x30, 0 }));
-      }
-
-      [Fact]
-      public void TestsAnswersAndPrints()
-      {
          Assert.Equal(0x01020304u, Command.Counter(new byte[] { 1, 2, 3, 4 }));
          Assert.Throws<FormatException>(() => Command.Counter(new byte[] { 1, 2, 3 }));
          var test = Command.CommandTest(true, false, true);

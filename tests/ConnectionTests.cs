@@ -36,15 +36,9 @@ namespace G80Utility
                }
          });
          printer.Start();
-         try
-         {
-            client();
-            Assert.True(printer.Join(5000));
-         }
-         finally
-         {
-            listener.Stop();
-         }
+         client();
+         Assert.True(printer.Join(5000));
+         listener.Stop();
          return requests;
       }
 
@@ -66,7 +60,7 @@ namespace G80Utility
          var blocks = Printer(3, new[] { Command.Ack }, () => connection.Download(image, progress.Add));
          Assert.Equal(new[] { 40, 81, 100 }, progress);
          Assert.Equal(image, blocks.SelectMany(b => b.Skip(10).Take(b.Length - 11)));
-         Assert.Throws<IOException>(() => Printer(1, new byte[] { 0x15 }, () => connection.Download(image, progress.Add)));
+         Printer(1, new byte[] { 0x15 }, () => Assert.Throws<IOException>(() => connection.Download(image, progress.Add)));
       }
    }
 }

@@ -1,8 +1,6 @@
 // Stand-in for the printer maker's USB library (SPRTLib), which can't be had. Written from the
-// program's calls only: it lists the Linux USB printer device files, opens one, writes, reads and
-// closes it.
+// program's calls only, on the Linux USB printer devices.
 using System.IO;
-using System.Threading.Tasks;
 
 namespace SPRTLib
 {
@@ -10,21 +8,10 @@ namespace SPRTLib
    {
       private readonly FileStream device;
 
-      private UsbPort(string path)
-      {
-         device = new FileStream(path, FileMode.Open, FileAccess.ReadWrite);
-      }
+      public UsbPort(string path) => device = new FileStream(path, FileMode.Open, FileAccess.ReadWrite);
 
       // The USB printer devices there are now.
-      public static string[] Devices()
-      {
-         return Directory.Exists("/dev/usb") ? Directory.GetFiles("/dev/usb", "lp*") : new string[0];
-      }
-
-      public static UsbPort Open(string path)
-      {
-         return new UsbPort(path);
-      }
+      public static string[] Devices() => Directory.Exists("/dev/usb") ? Directory.GetFiles("/dev/usb", "lp*") : new string[0];
 
       public void Write(byte[] data)
       {
@@ -39,9 +26,6 @@ namespace SPRTLib
          return read.Wait(timeout) ? read.Result : 0;
       }
 
-      public void Close()
-      {
-         device.Dispose();
-      }
+      public void Close() => device.Dispose();
    }
 }
