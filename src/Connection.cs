@@ -59,6 +59,7 @@ namespace G80Utility
                stream = serial.BaseStream;
             }
             stream.Write(data, 0, data.Length);
+            stream.Flush();
             return answer ? Answer((buffer, wait) => Read(stream, buffer, wait)) : new byte[0];
          }
       }

@@ -81,7 +81,7 @@ namespace G80Utility
          var tabs = new TabControl();
          Panel flow = null;
          Label header = null;
-         foreach (var element in GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Select(f => f.GetValue(this)).OfType<FrameworkElement>())
+         foreach (var element in GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Select(f => f.GetValue(this)).OfType<FrameworkElement>())
          {
             if (starts.Contains(element))
             {
