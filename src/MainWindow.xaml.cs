@@ -287,19 +287,22 @@ namespace G80Utility
       private void PrintTest_L_Maintanin_Click(object sender, RoutedEventArgs e) => SendNow(Command.LongSelfTest);
       private void Restart_Click(object sender, RoutedEventArgs e) => SendNow(Command.Restart);
 
-      // The settings file: a line a row, its parameter's name and value in hex.
+      // The settings file: a line a row, the field name of its value control and the value in hex.
+      private string FieldName(Control control) =>
+         GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).First(field => field.GetValue(this) == control).Name;
+
       private void WriteParaSettingFIleBtn_Click(object sender, RoutedEventArgs e) => Try(() =>
       {
          var dialog = new SaveFileDialog { Filter = "Settings|*.txt" };
          if (dialog.ShowDialog() == true)
-            File.WriteAllLines(dialog.FileName, settings.Select(row => row.Param + "=" + Command.ToHex(ValueOf(row.Value, row.Param))));
+            File.WriteAllLines(dialog.FileName, settings.Select(row => FieldName(row.Value) + "=" + Command.ToHex(ValueOf(row.Value, row.Param))));
       });
 
       private void LoadParaSettingFIleBtn_Click(object sender, RoutedEventArgs e) => Try(() =>
       {
          foreach (var pair in Pick("Settings|*.txt").SelectMany(File.ReadLines).Select(line => line.Split('=')))
          {
-            var row = settings.FirstOrDefault(r => pair.Length == 2 && r.Param.ToString() == pair[0]);
+            var row = settings.FirstOrDefault(r => pair.Length == 2 && FieldName(r.Value) == pair[0]);
             Show(row.Value ?? throw new FormatException("Not a settings file"), row.Param, Command.FromHex(pair[1]));
          }
       });
