@@ -78,6 +78,7 @@ namespace G80Utility
          // One tab a group, in the order of the fields: a tab container, or a group's first control, starts
          // a tab headed by the label before it, and every control not placed yet flows into that tab.
          var starts = new FrameworkElement[] { RS232Radio, DataSendTab, ParaSetTab, NVlLogoTab, BlineTab, MaintaiTab, FactoryTab, FWUpgradeTab, SysStatusText };
+         var headers = new[] { ParaSettingTab, MaintainTab, FWUpdateTab };
          var tabs = new TabControl();
          Panel flow = null;
          Label header = null;
@@ -91,7 +92,7 @@ namespace G80Utility
                (element as Panel)?.Children.Add(flow);
                tabs.Items.Add(new TabItem { Header = header, Content = element is Control ? flow : element });
             }
-            header = new[] { ParaSettingTab, MaintainTab, FWUpdateTab }.Contains(element) ? (Label)element : null;
+            header = headers.Contains(element) ? (Label)element : null;
             if (element.Parent == null && header == null)
                Put(flow, element);
          }
@@ -218,12 +219,15 @@ namespace G80Utility
          return dialog.ShowDialog() == true ? dialog.FileNames : new string[0];
       }
 
-      // The printer's real-time status in words, or why there is none.
+      // The printer's real-time status in words.
+      private string Status() => Command.StatusWords(Send(Command.Status, true));
+
+      // The status, or why there is none.
       private string StatusText()
       {
          try
          {
-            return Command.StatusWords(Send(Command.Status, true));
+            return Status();
          }
          catch (Exception ex)
          {
@@ -258,7 +262,7 @@ namespace G80Utility
       private void DeviceSelectUSB_SelectionChanged(object sender, SelectionChangedEventArgs e) => connection.UsbDevice = DeviceSelectUSB.SelectedItem as string;
 
       private void ConnectTest_Click(object sender, RoutedEventArgs e) => new[] { rs232Checkbox, USBCheckbox, EthernetCheckbox }[(int)connection.Kind]
-         .IsChecked = Try(() => MessageBox.Show(this, "Connected: " + Command.StatusWords(Send(Command.Status, true)), Title));
+         .IsChecked = Try(() => MessageBox.Show(this, "Connected: " + Status(), Title));
 
       private void Language_SelectionChanged(object sender, SelectionChangedEventArgs e) => Try(() =>
       {
@@ -495,7 +499,7 @@ namespace G80Utility
 
       private void PrinterStatusQueryBtn_Click(object sender, RoutedEventArgs e) => Try(() =>
       {
-         PrinterStatusText.Text = Command.StatusWords(Send(Command.Status, true));
+         PrinterStatusText.Text = Status();
          voltageTxt.Text = ReadValue(Param.Voltage)[0] / 10.0 + " V";
          temperatureTxt.Text = ReadValue(Param.Temperature)[0] + " °C";
       });
