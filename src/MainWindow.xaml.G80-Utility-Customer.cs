@@ -300,8 +300,8 @@ namespace G80Utility
          RS232ConnectImage = new Image();
          DeviceSelectRS232 = new ComboBox();
          // SelectionChanged is raised for changes made from code as well as by the user. Filling
-         // this list or setting its selection from code therefore runs RS232_SelectedChnaged.
-         DeviceSelectRS232.SelectionChanged += RS232_SelectedChnaged;
+         // this list or setting its selection from code therefore runs DeviceSelectRS232_SelectionChanged.
+         DeviceSelectRS232.SelectionChanged += DeviceSelectRS232_SelectionChanged;
          BaudRateCom = new ComboBox();
          // The same applies here: setting the baud list's selection from code runs
          // BaudRateCom_SelectionChanged.

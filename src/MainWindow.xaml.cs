@@ -257,7 +257,7 @@ namespace G80Utility
       // Connection tab
       private void ConnectType_SelectionChanged(object sender, RoutedEventArgs e) =>
          connection.Kind = sender == USBRadio ? Interface.USB : sender == EhernetRadio ? Interface.Ethernet : Interface.RS232;
-      private void RS232_SelectedChnaged(object sender, SelectionChangedEventArgs e) => connection.PortName = DeviceSelectRS232.SelectedItem as string;
+      private void DeviceSelectRS232_SelectionChanged(object sender, SelectionChangedEventArgs e) => connection.PortName = DeviceSelectRS232.SelectedItem as string;
       private void BaudRateCom_SelectionChanged(object sender, SelectionChangedEventArgs e) => connection.BaudRate = BaudRateCom.SelectedItem as int? ?? 9600;
       private void DeviceSelectUSB_SelectionChanged(object sender, SelectionChangedEventArgs e) => connection.UsbDevice = DeviceSelectUSB.SelectedItem as string;
 
