@@ -361,9 +361,7 @@ namespace G80Utility
          OepnFileBtn.Click += OepnFileBtn_Click;
          BinFilePathTxt = new TextBox();
          OpenBinfileBtn = new Button();
-         // The handler's name follows OepnFileBtn rather than this field, so look it up by the
-         // handler name.
-         OpenBinfileBtn.Click += OepnBinFileBtn_Click;
+         OpenBinfileBtn.Click += OpenBinfileBtn_Click;
          FileToPrintBtn = new Button();
          // FileToPrintBtn is wired to SendBinFileBtn_Click, and no field here carries that name.
          FileToPrintBtn.Click += SendBinFileBtn_Click;

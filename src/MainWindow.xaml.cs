@@ -343,7 +343,7 @@ namespace G80Utility
             CmdContentTxt.Text = File.ReadAllText(path, Encoding.Default);
       });
 
-      private void OepnBinFileBtn_Click(object sender, RoutedEventArgs e) => BinFilePathTxt.Text = Pick("All|*.*").FirstOrDefault() ?? BinFilePathTxt.Text;
+      private void OpenBinfileBtn_Click(object sender, RoutedEventArgs e) => BinFilePathTxt.Text = Pick("All|*.*").FirstOrDefault() ?? BinFilePathTxt.Text;
       private void SendBinFileBtn_Click(object sender, RoutedEventArgs e) => Try(() => Send(File.ReadAllBytes(BinFilePathTxt.Text)));
 
       // Starts sending the command every interval, or stops it; a failed send stops it too.
